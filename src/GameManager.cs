@@ -617,14 +617,17 @@ public class GameManager : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Stops every pending reset, so a new sting lasts its full time.
+	/// </summary>
 	public void StopReset()
 	{
-		StopCoroutine(ResetCharacterAnimation(0));
+		StopCoroutine("ResetCharacterAnimation");
 	}
 
 	public void StartReset(float time)
 	{
-		StartCoroutine(ResetCharacterAnimation(time));
+		StartCoroutine("ResetCharacterAnimation", time);
 	}
 
 	/// <summary>

@@ -193,10 +193,17 @@ namespace UnityEngine
             return coroutine;
         }
 
-        /// <summary>Stops only the very coroutine started with this routine object.</summary>
-        public void StopCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(string methodName, object value)
         {
-            foreach (Coroutine coroutine in Engine.coroutines.Where(c => c.routine == routine))
+            Coroutine coroutine = StartCoroutine((IEnumerator)GetType().GetMethod(methodName, Engine.anyInstance).Invoke(this, new[] { value }));
+            coroutine.methodName = methodName;
+            return coroutine;
+        }
+
+        /// <summary>Stops every coroutine of this behaviour that was started by this method name.</summary>
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine coroutine in Engine.coroutines.Where(c => c.owner == this && c.methodName == methodName))
             {
                 coroutine.done = true;
             }
@@ -207,6 +214,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
+        internal string methodName;
         internal bool done;
         int wakeFrame;
         float wakeTime;
