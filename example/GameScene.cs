@@ -222,7 +222,8 @@ public class GameScene
             GameObject slot = Obj(slots[i], save.popUpUpgrades);
             save.actualValueTxts[i] = Label("Now", slot);
             save.nextValueTxts[i] = Label("Next", slot);
-            save.buyUpgradesBtns[i] = Btn("buy " + i, "Buy", slot, upgrades[i]);
+            // A purchase also refreshes every slot, so only the upgrades still affordable stay enabled.
+            save.buyUpgradesBtns[i] = Btn("buy " + i, "Buy", slot, upgrades[i] + save.CheckActualValues);
             save.buyUpgradesTxts[i] = Label("Cost", save.buyUpgradesBtns[i].gameObject);
         }
         save.vagalumeRaroHealTxtAnim = Label("HealAnim", save.popUpUpgrades);
