@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts the host anew, with the game's statics reset and a PlayerPrefs file of its own.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected Host host;
     protected GameManager gm => host.scene.gameManager;
@@ -24,6 +24,11 @@ public abstract class GameTest
         GameManager.numberOfVagalumesAlived = 0;
         UnityEngine.Random.InitState(7);
         host = new Host();
+    }
+
+    public void Dispose()
+    {
+        File.Delete(PlayerPrefs.path);
     }
 
     protected void Run(params string[] commands)
