@@ -25,7 +25,10 @@ public class Host
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            Console.Write(host.Do(line));
+            if (line.Trim() != "")
+            {
+                Console.Write(host.Do(line));
+            }
         }
         Console.Write(host.Do("quit"));
     }
