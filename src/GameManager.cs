@@ -387,20 +387,20 @@ public class GameManager : MonoBehaviour
 		float randomX = Random.Range(minXY.position.x + enemyVagalume1.transform.localScale.x, maxXY.position.x - enemyVagalume1.transform.localScale.x);
 		float randomY = Random.Range(minXY.position.y + enemyVagalume1.transform.localScale.y, maxXY.position.y - enemyVagalume1.transform.localScale.y);
 
-		if (randomNumber <= chanceToVagalumeRaro)
+		if (randomNumber < chanceToVagalumeRaro)
 		{
 
 			GameObject newEnemy = (GameObject)Instantiate(enemyVagalumeRaro, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;
 
 		}
-		else if (randomNumber > chanceToVagalumeRaro && randomNumber <= chanceToVagalumeRaro + chanceToAbelha)
+		else if (randomNumber >= chanceToVagalumeRaro && randomNumber < chanceToVagalumeRaro + chanceToAbelha)
 		{
 			GameObject newEnemy = (GameObject)Instantiate(enemyAbelha, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;
 
 		}
-		else if (randomNumber > chanceToVagalumeRaro && randomNumber <= chanceToVagalumeRaro + chanceToAbelha + chanceToBorboletaMoney)
+		else if (randomNumber >= chanceToVagalumeRaro && randomNumber < chanceToVagalumeRaro + chanceToAbelha + chanceToBorboletaMoney)
 		{
 			GameObject newEnemy = (GameObject)Instantiate(enemyBorboletaMoney, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;

@@ -19,7 +19,7 @@ public class RuleTests : GameTest
             create.Invoke(gm, null);
         }
         int Count(string name) => host.Creatures().Count(c => c.name == name + "(Clone)");
-        // Rolls 0 to 99: 0-5 rare, 6-25 bee, 26-27 butterfly, the rest fireflies.
+        // Rolls 0 to 99: 0-4 rare, 5-24 bee, 25-26 butterfly, the rest fireflies.
         Assert.InRange(Count("VagalumeRaro"), 80, 160);
         Assert.InRange(Count("Abelha"), 340, 460);
         Assert.InRange(Count("BorboletaMoney"), 20, 65);
