@@ -196,6 +196,10 @@ public class GameManager : MonoBehaviour
 		{
 			OnGamePlaying();
 		}
+		else if (popUpFinal.activeInHierarchy && Input.GetKeyDown(KeyCode.Escape))
+		{
+			MenuBtn();
+		}
 	}
 
 	void MenininhoTelaInicialController()
