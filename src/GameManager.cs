@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour
 		if (timeToNextAnimTelaInicial >= 8 && animValue != 0)
 		{
 			animValue = 0;
-			GameObject newAnim = (GameObject)Instantiate(anim2TelaInicial);
+			GameObject newAnim = Instantiate(anim2TelaInicial);
 			newAnim.transform.parent = intro.transform;
 			newAnim.transform.localScale = new Vector3(100, 100, 1);
 			newAnim.transform.localPosition = new Vector3(-23f, -88f, 0);
@@ -222,7 +222,7 @@ public class GameManager : MonoBehaviour
 		else if (timeToNextAnimTelaInicial >= 1 && animValue != 1)
 		{
 			animValue = 1;
-			GameObject newAnim = (GameObject)Instantiate(anim1TelaInicial);
+			GameObject newAnim = Instantiate(anim1TelaInicial);
 			newAnim.transform.parent = intro.transform;
 			newAnim.transform.localScale = new Vector3(100, 100, 1);
 			newAnim.transform.localPosition = new Vector3(27f, -88f, 0);
@@ -276,7 +276,7 @@ public class GameManager : MonoBehaviour
 			energy = 0;
 		}
 
-		energyBar.fillAmount = (float)energy / (float)maxEnergy;
+		energyBar.fillAmount = energy / maxEnergy;
 
 		// Pads to three digits, so 7.4 shows as "007".
 		energyTxt.text = energy.ToString("000");
@@ -358,15 +358,15 @@ public class GameManager : MonoBehaviour
 		{
 			if (points > 50000)
 			{
-				calculateTimeToNextEnemy = (float)points / 1000000f + 2.35f;
+				calculateTimeToNextEnemy = points / 1000000f + 2.35f;
 			}
 			else if (points <= 50000 && points > 25000)
 			{
-				calculateTimeToNextEnemy = (float)points / 200000f + 1.9f;
+				calculateTimeToNextEnemy = points / 200000f + 1.9f;
 			}
 			else if (points <= 10000)
 			{
-				calculateTimeToNextEnemy = (float)points / 10000f + 1;
+				calculateTimeToNextEnemy = points / 10000f + 1;
 			}
 		}
 		else
@@ -394,25 +394,25 @@ public class GameManager : MonoBehaviour
 		if (randomNumber < chanceToVagalumeRaro)
 		{
 
-			GameObject newEnemy = (GameObject)Instantiate(enemyVagalumeRaro, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
+			GameObject newEnemy = Instantiate(enemyVagalumeRaro, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;
 
 		}
 		else if (randomNumber >= chanceToVagalumeRaro && randomNumber < chanceToVagalumeRaro + chanceToAbelha)
 		{
-			GameObject newEnemy = (GameObject)Instantiate(enemyAbelha, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
+			GameObject newEnemy = Instantiate(enemyAbelha, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;
 
 		}
 		else if (randomNumber >= chanceToVagalumeRaro && randomNumber < chanceToVagalumeRaro + chanceToAbelha + chanceToBorboletaMoney)
 		{
-			GameObject newEnemy = (GameObject)Instantiate(enemyBorboletaMoney, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
+			GameObject newEnemy = Instantiate(enemyBorboletaMoney, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;
 
 		}
 		else
 		{
-			GameObject newEnemy = (GameObject)Instantiate(enemyVagalume1, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
+			GameObject newEnemy = Instantiate(enemyVagalume1, new Vector3(randomX, randomY, enemiesPack.transform.position.z), Quaternion.identity);
 			newEnemy.transform.parent = enemiesPack;
 
 			numberOfVagalumesAlived++;
@@ -575,7 +575,7 @@ public class GameManager : MonoBehaviour
 		// changing.
 		if (gameScreen.GetComponent<AudioSource>().pitch < 1.4f)
 		{
-			gameScreen.GetComponent<AudioSource>().pitch = 0.85f + ((float)points / 1000000f);
+			gameScreen.GetComponent<AudioSource>().pitch = 0.85f + (points / 1000000f);
 		}
 
 		pointsTxt.text = "" + points;
