@@ -616,17 +616,17 @@ public class SaveGameManager : MonoBehaviour
             }
         }
 
-        // CHECAR VAGALUME RARO POINTS
-        for (int vagalumeRaroPoints = 0;
-            vagalumeRaroPoints < vagalumePointsValues.Length;
-            vagalumeRaroPoints++)
+        // CHECAR VAGALUME POINTS
+        for (int vagalumePoints = 0;
+            vagalumePoints < vagalumePointsValues.Length;
+            vagalumePoints++)
         {
             if (
                 GameManager.vagalumePoints ==
-                vagalumePointsValues[vagalumeRaroPoints]
+                vagalumePointsValues[vagalumePoints]
             )
             {
-                actualVagalumePoints = vagalumeRaroPoints;
+                actualVagalumePoints = vagalumePoints;
                 break;
             }
         }

@@ -61,7 +61,7 @@ public class VagalumeRaroController : MonoBehaviour
             newPointsTxt.transform.localScale = new Vector3(1, 1, 1);
 
             // The z comes from the "EnergyTxt" object, while x and y come from the insect.
-            GameObject newvagalumeRaroEffectPrefab =
+            GameObject newVagalumeRaroEffect =
                 Instantiate(
                     vagalumeRaroEffectPrefab,
                     new Vector3(
@@ -72,7 +72,7 @@ public class VagalumeRaroController : MonoBehaviour
                     Quaternion.identity
                 );
 
-            newvagalumeRaroEffectPrefab
+            newVagalumeRaroEffect
                 .GetComponent<ParticleEffectController>()
                 .vagalumeRaro = true;
 
