@@ -55,7 +55,8 @@ public class SaveGameManager : MonoBehaviour
         chanceToVagalumeRaroValues = new float[6] { 5, 6, 7, 8, 9, 10 };
     /// <summary>
     /// Each values table has one more entry than its cost table: cost[i] buys the step from
-    /// values[i] to values[i + 1]. Here there are 6 values and 5 costs.
+    /// values[i] to values[i + 1]. Here there are 6 values and 5 costs. The hazard chance falls as
+    /// tiers rise, from 20 down to 10.
     /// </summary>
     private float[] chanceToAbelhaValues = new float[6] { 20, 18, 16, 14, 12, 10 };
     /// <summary>
@@ -106,9 +107,6 @@ public class SaveGameManager : MonoBehaviour
 
     private int[] chanceToVagalumeRaroCost =
         new int[5] { 100, 1500, 3500, 6_000, 8_000 };
-    /// <summary>
-    /// The hazard chance falls as tiers rise, from 20 down to 10.
-    /// </summary>
     private int[] chanceToAbelhaCost =
         new int[5] { 100, 800, 2000, 3500, 5000 };
     private int[] vagalumeRaroHealCost =
